@@ -73,7 +73,7 @@ namespace VEGASQuickRender
             string regionPattern = "^" + Regex.Escape(projectBaseName) + "_Region_\\d+_";
 
             
-            bool isTranscodedMedia = Regex.IsMatch(fileName, @"_Transcoded_Media(\.|$)", RegexOptions.IgnoreCase);
+            bool isTranscodedMedia = Regex.IsMatch(fileName, @"_Transcoded(\.|$)", RegexOptions.IgnoreCase);
             bool isTranscodedEvent = Regex.IsMatch(fileName, @"_Transcoded_Event(\.|$)", RegexOptions.IgnoreCase);
             bool isRegionFile = Regex.IsMatch(fileName, regionPattern, RegexOptions.IgnoreCase);
 

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Diagnostics;
+using Region = ScriptPortal.Vegas.Region;
 
 namespace VEGASQuickRender
 {
@@ -1695,6 +1696,7 @@ namespace VEGASQuickRender
             RenderTemplate template = otherTemplatesCombo.SelectedItem as RenderTemplate;
             if (template != null)
             {
+                CheckProjectStatus(vegas);
                 RenderSelection(template, template.FileExtensions[0].Replace("*", ""));
             }
             else
@@ -2133,7 +2135,7 @@ namespace VEGASQuickRender
         private void MuteOtherTracksForV(Track target)
         {
             foreach (Track t in vegas.Project.Tracks)
-                if (t != target) t.Mute = true;
+                t.Mute = t != target;
         }
 
         private void SoloAudioTrack(Track t) { t.Solo = true; }
@@ -2141,7 +2143,7 @@ namespace VEGASQuickRender
         private void MuteOtherTracksForA(Track target)
         {
             foreach (Track t in vegas.Project.Tracks)
-                if (t != target) t.Mute = true;
+                t.Mute = t != target;
         }
     }
 }
