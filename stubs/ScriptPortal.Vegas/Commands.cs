@@ -17,13 +17,8 @@ namespace ScriptPortal.Vegas
 
     public class CustomCommand
     {
-        internal readonly CommandCategory Category;
-        internal readonly string Name;
-
         public CustomCommand(CommandCategory category, string name)
         {
-            Category = category;
-            Name = name;
             Enabled = true;
         }
 

@@ -177,7 +177,7 @@ namespace ScriptPortal.Vegas
             Events = new List<TrackEvent>();
         }
 
-        public string Name { get; set; }
+        public string Name { get; private set; }
         public bool Mute { get; set; }
         public bool Solo { get; set; }
         public List<TrackEvent> Events { get; private set; }
@@ -246,7 +246,7 @@ namespace ScriptPortal.Vegas
 
         internal Timecode Start { get; private set; }
         public Timecode Length { get; private set; }
-        public bool Selected { get; set; }
+        public bool Selected { get; internal set; }
         public List<Take> Takes { get; private set; }
         public Take ActiveTake { get; private set; }
 
