@@ -75,7 +75,7 @@ namespace ScriptPortal.Vegas
 
         public void ReplaceWith(Media other)
         {
-            foreach (Take take in project.Events.SelectMany(e => e.Takes).Where(t => t.Media == this).ToList())
+            foreach (Take take in project.Takes.Where(t => t.Media == this).ToList())
                 take.Stream = take.Stream == video ? other.video : other.audio;
         }
     }
@@ -111,7 +111,7 @@ namespace ScriptPortal.Vegas
 
         internal bool IsUsed(Media m)
         {
-            return project.Events.SelectMany(e => e.Takes).Any(t => t.Media == m);
+            return project.Takes.Any(t => t.Media == m);
         }
 
         public IEnumerator<Media> GetEnumerator()

@@ -76,6 +76,11 @@ namespace ScriptPortal.Vegas
             get { return Tracks.SelectMany(t => t.Events); }
         }
 
+        internal IEnumerable<Take> Takes
+        {
+            get { return Events.SelectMany(e => e.Takes); }
+        }
+
         internal double Length
         {
             get { return Events.Select(e => e.Start.Seconds + e.Length.Seconds).DefaultIfEmpty(0).Max(); }
