@@ -541,6 +541,7 @@ namespace VEGASQuickRender
                             Button btn = buttonMap[prefKey];
                             btn.Text = selectedTemplate.Name;
                             btn.Tag = selectedTemplate.Name;
+                            btn.Enabled = true;
                             VEGASQuickRender.Properties.Settings.Default[prefKey] = selectedTemplate.Name;
                         }
                     }
@@ -1135,7 +1136,7 @@ namespace VEGASQuickRender
             if (!Directory.Exists(outputFolder)) Directory.CreateDirectory(outputFolder);
 
             StoreAllTrackStates();
-            foreach (Track t in vegas.Project.Tracks) t.Mute = true;
+            foreach (Track t in vegas.Project.Tracks) { t.Mute = true; t.Solo = false; }
 
             int totalEvents = selectedEvents.Count;
             overallProgressBar.Minimum = 0;
@@ -1248,7 +1249,7 @@ namespace VEGASQuickRender
             if (!Directory.Exists(outputFolder)) Directory.CreateDirectory(outputFolder);
 
             StoreAllTrackStates();
-            foreach (Track t in vegas.Project.Tracks) t.Mute = true;
+            foreach (Track t in vegas.Project.Tracks) { t.Mute = true; t.Solo = false; }
 
             List<string> rendered = new List<string>();
             List<Media> mediaOrdered = new List<Media>();

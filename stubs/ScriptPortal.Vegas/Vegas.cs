@@ -37,8 +37,17 @@ namespace ScriptPortal.Vegas
 
         public bool SaveProject()
         {
-            if (string.IsNullOrEmpty(Project.FilePath)) return false;
-            Project.SaveProject(Project.FilePath);
+            string path = Project.FilePath;
+            if (string.IsNullOrEmpty(path))
+            {
+                // VEGAS asks where to save a project that has no file yet; Cancel saves nothing.
+                using (SaveFileDialog dialog = new SaveFileDialog { Title = "Save As", Filter = "VEGAS Project (*.veg)|*.veg", DefaultExt = "veg" })
+                {
+                    if (dialog.ShowDialog() != DialogResult.OK) return false;
+                    path = dialog.FileName;
+                }
+            }
+            Project.SaveProject(path);
             return true;
         }
 

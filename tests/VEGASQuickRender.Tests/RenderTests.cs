@@ -177,6 +177,7 @@ namespace VEGASQuickRender.Tests
             {
                 Track music = s.Vegas.Project.Tracks[2];
                 music.Mute = true;
+                s.Vegas.Project.Tracks[0].Solo = true;
                 s.Open();
                 s.Click("renderSelEventsBox");
                 s.Click("favTemplate1", Session.Press("OK"));
@@ -185,6 +186,7 @@ namespace VEGASQuickRender.Tests
                 Assert.EndsWith("range=0 10\naudio TranscodeAudio: music.wav\n", s.Read("Transcoded Events", "music_Event_1.mp4"));
                 Assert.Equal(3, s.Vegas.Project.Tracks.Count);
                 Assert.Equal(new[] { false, false, true }, s.Vegas.Project.Tracks.Select(t => t.Mute));
+                Assert.Equal(new[] { true, false, false }, s.Vegas.Project.Tracks.Select(t => t.Solo));
             }
         }
 
@@ -193,6 +195,7 @@ namespace VEGASQuickRender.Tests
         {
             using (Session s = new Session())
             {
+                s.Vegas.Project.Tracks[0].Solo = true;
                 s.Open();
                 s.Click("transcodeMedia");
                 s.Click("favTemplate1", Session.Press("Yes"), Session.Press("Close"));
@@ -201,6 +204,7 @@ namespace VEGASQuickRender.Tests
                 string saved = s.Read("Test.veg");
                 Assert.Contains("event 0 10 1 " + Path.Combine(s.Folder, "Transcoded Media", "clip1_Transcoded.mp4") + "\n", saved);
                 Assert.Contains("event 0 10 1 " + Path.Combine(s.Folder, "Transcoded Media", "music_Transcoded.mp4") + "\n", saved);
+                Assert.True(s.Vegas.Project.Tracks[0].Solo);
             }
         }
 

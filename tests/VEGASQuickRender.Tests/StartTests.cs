@@ -62,25 +62,29 @@ namespace VEGASQuickRender.Tests
             using (Session s = new Session())
             {
                 s.Open();
-                s.Click("configButton", Choose(3, "MP3 192 Kbps", "OK"));
-                Assert.Equal("MP3 192 Kbps", s.Get<Button>("favTemplate3").Text);
-                s.Click("favTemplate3", Session.Press("Close"));
+                Button button = s.Get<Button>("favTemplate6");
+                Assert.Equal("Square FHD @ 25fps (Not Found)", button.Text);
+                Assert.False(button.Enabled);
+                s.Click("configButton", Choose(6, null, "MP3 192 Kbps", "OK"));
+                Assert.Equal("MP3 192 Kbps", button.Text);
+                Assert.True(button.Enabled);
+                s.Click(button, Session.Press("Close"));
                 Assert.Contains("template=MP3 192 Kbps\n", s.Read("Renders", "Test.mp3"));
 
-                s.Click("configButton", Choose(3, "PNG Image Sequence", "Cancel"));
-                Assert.Equal("MP3 192 Kbps", s.Get<Button>("favTemplate3").Text);
+                s.Click("configButton", Choose(6, "MP3 192 Kbps", "PNG Image Sequence", "Cancel"));
+                Assert.Equal("MP3 192 Kbps", button.Text);
                 Properties.Settings.Default.Reload();
-                Assert.Equal("MP3 192 Kbps", Properties.Settings.Default.favTemplate3);
+                Assert.Equal("MP3 192 Kbps", Properties.Settings.Default.favTemplate6);
             }
         }
 
-        // Answers the configuration dialog: the button's box shows its saved template; another is chosen.
-        private static Action<Form> Choose(int button, string template, string press)
+        // Answers the configuration dialog: the button's box shows the template it is expected to show; another is chosen.
+        private static Action<Form> Choose(int button, string shown, string template, string press)
         {
             return form =>
             {
                 ComboBox combo = ((ConfigurationForm)form).ComboBoxMap[button];
-                Assert.Equal(Properties.Settings.Default["favTemplate" + button], ((RenderTemplate)combo.SelectedItem).Name);
+                Assert.Equal(shown, (combo.SelectedItem as RenderTemplate)?.Name);
                 combo.SelectedItem = combo.Items.Cast<RenderTemplate>().Single(t => t.Name == template);
                 Session.Press(press)(form);
             };
