@@ -17,6 +17,7 @@ namespace VEGASQuickRender
         private Vegas vegas;
         private HashSet<string> processedFilePaths = new HashSet<string>();
         private List<string> lastRenderedFilePaths = new List<string>();
+        private Dictionary<Media, string> collectedFilePaths = new Dictionary<Media, string>();
         
         private Form parentForm;
 
@@ -69,7 +70,7 @@ namespace VEGASQuickRender
 
             string lastFilePath = lastRenderedFilePaths[lastRenderedFilePaths.Count - 1];
             string fileName = Path.GetFileName(lastFilePath);
-            string projectBaseName = Path.GetFileNameWithoutExtension(vegas.Project.FilePath);
+            string projectBaseName = Path.GetFileNameWithoutExtension(vegas.Project.FilePath) ?? "";
             string regionPattern = "^" + Regex.Escape(projectBaseName) + "_Region_\\d+_";
 
             
@@ -197,6 +198,7 @@ namespace VEGASQuickRender
                     string newProjectFileName = Path.GetFileName(project.FilePath);
                     project.SaveProject(Path.Combine(projectDirectory, newProjectFileName));
 
+                    collectedFilePaths.Clear();
                     foreach (Media media in project.MediaPool)
                     {
                         string originalFilePath = media.FilePath;
@@ -208,10 +210,14 @@ namespace VEGASQuickRender
                             string destinationFilePath = Path.Combine(
                                 mediaFolderPath,
                                 GetModifiedFileName(Path.GetFileName(originalFilePath)));
+                            for (int n = 1; collectedFilePaths.ContainsValue(destinationFilePath); n++)
+                                destinationFilePath = Path.Combine(mediaFolderPath, GetModifiedFileName(
+                                    Path.GetFileNameWithoutExtension(originalFilePath) + "_" + n + Path.GetExtension(originalFilePath)));
 
                             // Yeniden kopyalamayı önlemek için kontrol ekliyoruz
                             if (!File.Exists(destinationFilePath))
                                 File.Copy(originalFilePath, destinationFilePath);
+                            collectedFilePaths[media] = destinationFilePath;
                         }
                         catch (Exception copyEx)
                         {
@@ -338,10 +344,10 @@ namespace VEGASQuickRender
                 string[] mediaFiles = Directory.GetFiles(mediaFolderPath);
                 foreach (string mediaFilePath in mediaFiles)
                 {
-                    string newMediaFileName = GetModifiedFileName(Path.GetFileName(mediaFilePath));
                     foreach (Media media in vegas.Project.MediaPool)
                     {
-                        if (Path.GetFileName(media.FilePath) == newMediaFileName)
+                        string collectedFilePath;
+                        if (collectedFilePaths.TryGetValue(media, out collectedFilePath) && collectedFilePath == mediaFilePath)
                         {
                             try
                             {
@@ -349,7 +355,11 @@ namespace VEGASQuickRender
                                 media.ReplaceWith(newMedia);
                                 break;
                             }
-                            catch { }
+                            catch (Exception replaceEx)
+                            {
+                                MessageBox.Show("Failed to replace media '" + media.FilePath + "': " + replaceEx.Message,
+                                    "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            }
                         }
                     }
                 }

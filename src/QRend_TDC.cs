@@ -108,6 +108,7 @@ namespace VEGASQuickRender
 
         private void FillTemplates(ComboBox box) {
             if (box == null || vegas == null) return;
+            object previousTemplate = box.SelectedItem;
             box.Items.Clear();
             
             List<RenderTemplate> validTemplates = new List<RenderTemplate>();
@@ -127,9 +128,9 @@ namespace VEGASQuickRender
 
             box.DisplayMember = "Name";
             
-            // Automatically select the first template if available
+            // Keep the chosen template, else select the first template if available
             if (box.Items.Count > 0) {
-                box.SelectedIndex = 0;
+                box.SelectedIndex = previousTemplate != null ? Math.Max(0, box.Items.IndexOf(previousTemplate)) : 0;
             }
         }
 
@@ -304,6 +305,7 @@ namespace VEGASQuickRender
                 track.Mute = state.muteState;
             }
             vegas.UpdateUI();
+            vegas.SaveProject();
         }
 
         private bool ProjectContainsAudio()
@@ -849,8 +851,8 @@ namespace VEGASQuickRender
 
                 if (File.Exists(filePath))
                 {
-                    AfterRenderActions action = new AfterRenderActions(rendered, vegas, this.FindForm());
-                    action.ShowDialog();
+                    using (AfterRenderActions action = new AfterRenderActions(rendered, vegas, this.FindForm()))
+                        action.ShowDialog();
                 }
             }
             catch (Exception ex)
@@ -976,8 +978,8 @@ namespace VEGASQuickRender
 
                 if (rendered.Count > 0)
                 {
-                    AfterRenderActions action = new AfterRenderActions(rendered, vegas, this.FindForm());
-                    action.ShowDialog();
+                    using (AfterRenderActions action = new AfterRenderActions(rendered, vegas, this.FindForm()))
+                        action.ShowDialog();
                 }
                 else if (cancelAll)
                 {
@@ -1052,7 +1054,8 @@ namespace VEGASQuickRender
             }
 
             RestoreAllTrackStates();
-            MessageBox.Show("Audio Tracks Rendered Successfully");
+            if (rendered.Count > 0)
+                MessageBox.Show("Audio Tracks Rendered Successfully");
         }
 
         private void RenderVideoTracks(RenderTemplate renderTemplate, string fileExtension)
@@ -1117,7 +1120,8 @@ namespace VEGASQuickRender
             }
 
             RestoreAllTrackStates();
-            MessageBox.Show("Video Tracks Rendered Successfully");
+            if (rendered.Count > 0)
+                MessageBox.Show("Video Tracks Rendered Successfully");
         }
 
         private void RenderSelectedEvents(RenderTemplate renderTemplate, string fileExtension)
@@ -1175,7 +1179,7 @@ namespace VEGASQuickRender
                             vt = new VideoTrack(vegas.Project.Tracks.Count, "TranscodeVideo");
                             vegas.Project.Tracks.Add(vt);
                             TrackEvent tEvent = vt.AddVideoEvent(Timecode.FromSeconds(0), evt.Length);
-                            tEvent.AddTake(media.GetVideoStreamByIndex(0));
+                            tEvent.AddTake(media.GetVideoStreamByIndex(0)).Offset = evt.ActiveTake.Offset;
                             vt.Mute = false;
                         }
                         if (media.HasAudio())
@@ -1183,7 +1187,7 @@ namespace VEGASQuickRender
                             at = new AudioTrack(vegas.Project.Tracks.Count, "TranscodeAudio");
                             vegas.Project.Tracks.Add(at);
                             TrackEvent tEvent = at.AddAudioEvent(Timecode.FromSeconds(0), evt.Length);
-                            tEvent.AddTake(media.GetAudioStreamByIndex(0));
+                            tEvent.AddTake(media.GetAudioStreamByIndex(0)).Offset = evt.ActiveTake.Offset;
                             at.Mute = false;
                         }
 
@@ -1364,8 +1368,8 @@ namespace VEGASQuickRender
                     }
                 }
 
-                AfterRenderActions action = new AfterRenderActions(rendered, vegas, this.FindForm());
-                action.ShowDialog();
+                using (AfterRenderActions action = new AfterRenderActions(rendered, vegas, this.FindForm()))
+                    action.ShowDialog();
             }
         }
 
@@ -1620,10 +1624,11 @@ namespace VEGASQuickRender
             // 2. Create the panel for the buttons
             int buttonWidth = 350;
             using (Graphics g = selectForm.CreateGraphics())
+            using (System.Drawing.Font measureFont = new System.Drawing.Font("Segoe UI", 9f, FontStyle.Bold))
             {
                 foreach (RenderTemplate t in templates)
                 {
-                    Size textSize = TextRenderer.MeasureText(g, t.Name, new System.Drawing.Font("Segoe UI", 9f, FontStyle.Bold));
+                    Size textSize = TextRenderer.MeasureText(g, t.Name, measureFont);
                     if (textSize.Width > buttonWidth)
                         buttonWidth = textSize.Width;
                 }
@@ -1675,7 +1680,8 @@ namespace VEGASQuickRender
             // Align label width with panel width (accounting for left padding)
             headerLabel.Width = panel.Width;
 
-            selectForm.ShowDialog();
+            using (selectForm)
+                selectForm.ShowDialog();
             return selected;
         }
 

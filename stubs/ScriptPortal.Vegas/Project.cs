@@ -251,7 +251,7 @@ namespace ScriptPortal.Vegas
 
         internal Timecode Start { get; private set; }
         public Timecode Length { get; private set; }
-        public bool Selected { get; internal set; }
+        public bool Selected { get; set; }
         public List<Take> Takes { get; private set; }
         public Take ActiveTake { get; private set; }
 
@@ -281,7 +281,11 @@ namespace ScriptPortal.Vegas
         internal Take(MediaStream stream)
         {
             Stream = stream;
+            Offset = new Timecode(0);
         }
+
+        // Where in its media the event starts.
+        public Timecode Offset { get; set; }
 
         public Media Media
         {

@@ -75,7 +75,7 @@ namespace ScriptPortal.Vegas
                 if (track.Mute || (anySolo && !track.Solo) || !streams.Contains(kind)) continue;
                 IEnumerable<string> files = track.Events
                     .Where(e => e.ActiveTake != null && e.Start.Seconds < start + length && e.Start.Seconds + e.Length.Seconds > start)
-                    .Select(e => Path.GetFileName(e.ActiveTake.Media.FilePath));
+                    .Select(e => Path.GetFileName(e.ActiveTake.Media.FilePath) + (e.ActiveTake.Offset.Seconds != 0 ? " from " + e.ActiveTake.Offset : ""));
                 sb.AppendLine(kind + " " + track.Name + ": " + string.Join(", ", files));
             }
             File.WriteAllText(args.OutputFile, sb.ToString());

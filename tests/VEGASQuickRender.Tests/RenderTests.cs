@@ -178,13 +178,15 @@ namespace VEGASQuickRender.Tests
                 Track music = s.Vegas.Project.Tracks[2];
                 music.Mute = true;
                 s.Vegas.Project.Tracks[0].Solo = true;
+                s.Vegas.Project.Tracks[0].Events[0].ActiveTake.Offset = Timecode.FromSeconds(3);
                 s.Open();
                 s.Click("renderSelEventsBox");
                 s.Click("favTemplate1", Session.Press("OK"));
                 Assert.Equal(": Selected Events Rendered.", s.Dialogs.Single());
-                Assert.EndsWith("range=0 10\nvideo TranscodeVideo: clip1.mp4\naudio TranscodeAudio: clip1.mp4\n", s.Read("Transcoded Events", "clip1_Event_1.mp4"));
+                Assert.EndsWith("range=0 10\nvideo TranscodeVideo: clip1.mp4 from 3\naudio TranscodeAudio: clip1.mp4 from 3\n", s.Read("Transcoded Events", "clip1_Event_1.mp4"));
                 Assert.EndsWith("range=0 10\naudio TranscodeAudio: music.wav\n", s.Read("Transcoded Events", "music_Event_1.mp4"));
                 Assert.Equal(3, s.Vegas.Project.Tracks.Count);
+                Assert.DoesNotContain("Transcode", s.Read("Test.veg"));
                 Assert.Equal(new[] { false, false, true }, s.Vegas.Project.Tracks.Select(t => t.Mute));
                 Assert.Equal(new[] { true, false, false }, s.Vegas.Project.Tracks.Select(t => t.Solo));
             }
