@@ -522,12 +522,12 @@ namespace VEGASQuickRender
             {
                 if (form.ShowDialog() == DialogResult.OK)
                 {
-                    UpdateButtonsFromForm2(form);
+                    UpdateButtonsFromConfigurationForm(form);
                 }
             }
         }
 
-        private void UpdateButtonsFromForm2(ConfigurationForm form)
+        private void UpdateButtonsFromConfigurationForm(ConfigurationForm form)
         {
             for (int i = 1; i <= 12; i++)
             {
