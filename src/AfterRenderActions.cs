@@ -156,8 +156,8 @@ namespace VEGASQuickRender
             {
                 try
                 {
-                    DialogResult collectedmedia = MessageBox.Show("Collect Project Media Including UNUSED?", "Warning", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Exclamation);
-                    if (collectedmedia == DialogResult.Cancel) return;
+                    DialogResult collectChoice = MessageBox.Show("Collect Project Media Including UNUSED?", "Warning", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Exclamation);
+                    if (collectChoice == DialogResult.Cancel) return;
 
                     bool backupSuccessful = SaveProjectAsBackup(vegas);
                     if (!backupSuccessful)
@@ -169,7 +169,7 @@ namespace VEGASQuickRender
 
                     Project project = vegas.Project;
                     
-                    if (collectedmedia == DialogResult.No)
+                    if (collectChoice == DialogResult.No)
                     {
                         try
                         {
@@ -331,13 +331,13 @@ namespace VEGASQuickRender
         {
             try
             {
-                string projectdirectory = Path.GetDirectoryName(vegas.Project.FilePath);
-                string filename = Path.GetFileNameWithoutExtension(vegas.Project.FilePath);
+                string projectDirectory = Path.GetDirectoryName(vegas.Project.FilePath);
+                string projectFileName = Path.GetFileNameWithoutExtension(vegas.Project.FilePath);
                 string mediaFolderPath = Path.Combine(
-                    projectdirectory,
+                    projectDirectory,
                     
 
-                    "Used Media [ " + filename + " ]");
+                    "Used Media [ " + projectFileName + " ]");
 
                 if (!Directory.Exists(mediaFolderPath)) return;
 
