@@ -703,8 +703,7 @@ namespace VEGASQuickRender
                 using (FolderBrowserDialog fbd = new FolderBrowserDialog())
                 {
                     fbd.Description = "Select output folder for rendered files";
-                    string defaultFolder = GetDefaultProjectFolder();
-                    fbd.SelectedPath = defaultFolder;
+                    fbd.SelectedPath = GetDefaultProjectFolder();
 
                     if (fbd.ShowDialog() == DialogResult.OK)
                     {
@@ -742,8 +741,7 @@ namespace VEGASQuickRender
                     using (FolderBrowserDialog fbd = new FolderBrowserDialog())
                     {
                         fbd.Description = "Select output folder for rendered files";
-                        string defaultFolder = GetDefaultProjectFolder();
-                        fbd.SelectedPath = defaultFolder;
+                        fbd.SelectedPath = GetDefaultProjectFolder();
 
                         if (fbd.ShowDialog() == DialogResult.OK)
                         {
@@ -899,9 +897,6 @@ namespace VEGASQuickRender
                 }
             }
 
-            List<Region> regions = regionsToRender;
-            bool prefix = useProjectPrefixForRender;
-
             string renderFolder = GetOrSelectRenderFolder();
             if (renderFolder == "CANCELLED") return;
 
@@ -909,7 +904,7 @@ namespace VEGASQuickRender
             List<string> rendered = new List<string>();
             bool cancelAll = false;
 
-            int totalRegions = regions.Count;
+            int totalRegions = regionsToRender.Count;
             overallProgressBar.Minimum = 0;
             overallProgressBar.Maximum = totalRegions;
             overallProgressBar.Value = 0;
@@ -919,13 +914,13 @@ namespace VEGASQuickRender
             try
             {
                 int regionsDone = 0;
-                foreach (Region region in regions)
+                foreach (Region region in regionsToRender)
                 {
                     if (cancelAll) break;
 
                     string label = !string.IsNullOrEmpty(region.Label) ? region.Label : ("Region_" + counter);
                     string regionName = "";
-                    if (prefix)
+                    if (useProjectPrefixForRender)
                     {
                         string projectName = Path.GetFileNameWithoutExtension(vegas.Project.FilePath);
                         regionName = GetOutputFileName(renderTemplate, fileExtension, projectName + "_" + label, counter);
@@ -1768,16 +1763,14 @@ namespace VEGASQuickRender
             string name = t.Name.ToUpperInvariant();
             
             // Exclude HDR, HLG, BluRay, XAVC-Intra, and Intra
-            bool isForbidden = name.Contains("HDR") ||
-                               name.Contains("HLG") ||
-                               name.Contains("BLURAY") ||
-                               name.Contains("BLU-RAY") ||
-                               name.Contains("BLUE-RAY") ||
-                               name.Contains("XAVC") ||
-                               name.Contains("INTRA") ||
-                               System.Text.RegularExpressions.Regex.IsMatch(name, @"\d+I");
-
-            return isForbidden;
+            return name.Contains("HDR") ||
+                   name.Contains("HLG") ||
+                   name.Contains("BLURAY") ||
+                   name.Contains("BLU-RAY") ||
+                   name.Contains("BLUE-RAY") ||
+                   name.Contains("XAVC") ||
+                   name.Contains("INTRA") ||
+                   System.Text.RegularExpressions.Regex.IsMatch(name, @"\d+I");
         }
 
         private bool IsDefaultTemplate(RenderTemplate t)
