@@ -1609,14 +1609,14 @@ namespace VEGASQuickRender
             int buttonHeight = 35;
             int spacing = 8;
 
-            // 1. Label: "Matching Templates (WxH fps):"
+            // Label: "Matching Templates (WxH fps):"
             Label headerLabel = new Label();
             headerLabel.Text = $"Matching Templates ({vegas.Project.Video.Width}x{vegas.Project.Video.Height} @ {vegas.Project.Video.FrameRate:F2} fps):";
             headerLabel.Location = new Point(padding, padding);
             headerLabel.Size = new Size(400, 20);
             selectForm.Controls.Add(headerLabel);
 
-            // 2. Create the panel for the buttons
+            // Create the panel for the buttons
             int buttonWidth = 350;
             using (Graphics g = selectForm.CreateGraphics())
             using (System.Drawing.Font measureFont = new System.Drawing.Font("Segoe UI", 9f, FontStyle.Bold))
@@ -1657,7 +1657,7 @@ namespace VEGASQuickRender
                 top += buttonHeight + spacing;
             }
 
-            // 3. Cancel button centered below the panel
+            // Cancel button centered below the panel
             Button cancelBtn = new Button();
             cancelBtn.Text = "Cancel";
             cancelBtn.Size = new Size(120, 32);
